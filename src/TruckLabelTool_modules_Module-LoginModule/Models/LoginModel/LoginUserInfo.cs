@@ -1,0 +1,12 @@
+namespace LabelWorkStation.Models.LoginModel
+{
+    public class LoginUserInfo
+    {
+        public LoginRecord record { get; set; }
+    }
+
+    public class LoginRecord
+    {
+        public string realName { get; set; }
+    }
+}
