@@ -58,8 +58,8 @@ namespace LabelWorkStation.LoginModule
                 userLogin.password = Convert.ToBase64String(Encoding.UTF8.GetBytes(this.PassWord.Password));
                 userLogin.code = this.Code.Text;
                 userLogin.uuid = UUID;
-                var res = WebApiUtil.PostResponseFromUrlUrl(Config.UserManagement.UserLoginURL + "?username=" + userLogin.username + "&password=" + userLogin.password
-                    + "&code=" + userLogin.code+ "&uuid=" + userLogin.uuid, JsonConvert.SerializeObject(userLogin),Config.UserManagement.BaseURL);
+                var res = WebApiUtil.PostResponseFromUrlUrl(Config.UserManagement.UserLoginURL + "?username=" + Uri.EscapeDataString(userLogin.username)
+                    + "&code=" + Uri.EscapeDataString(userLogin.code) + "&uuid=" + userLogin.uuid, JsonConvert.SerializeObject(userLogin),Config.UserManagement.BaseURL);
                 int retCode = 0;
                 string retMsg = ""; ;
                 var isError = HttpHelper.IsReturnError(res, ref retCode, ref retMsg);
