@@ -32,7 +32,7 @@ namespace LabelWorkStation.Tests
                 code = code,
                 uuid = uuid
             };
-            return WebApiUtil.PostResponseFromUrlUrl(Config.UserManagement.UserLoginURL, JsonConvert.SerializeObject(userLogin), BaseURL);
+            return WebApiUtil.PostResponseFromUrl(Config.UserManagement.UserLoginURL, JsonConvert.SerializeObject(userLogin), BaseURL);
         }
 
         [Fact]
@@ -62,7 +62,7 @@ namespace LabelWorkStation.Tests
             Assert.Equal(500, retCode);
             Assert.Equal("用户名或密码错误", retMsg);
 
-            var res = WebApiUtil.PostResponseFromUrlUrl(Config.UserManagement.UserLoginURL, "{}", "http://localhost:1/");
+            var res = WebApiUtil.PostResponseFromUrl(Config.UserManagement.UserLoginURL, "{}", "http://localhost:1/");
             Assert.Null(res);
             retMsg = "";
             Assert.True(HttpHelper.IsReturnError(res, ref retCode, ref retMsg));

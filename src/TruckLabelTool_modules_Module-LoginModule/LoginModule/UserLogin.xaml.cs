@@ -58,7 +58,7 @@ namespace LabelWorkStation.LoginModule
                 userLogin.password = Convert.ToBase64String(Encoding.UTF8.GetBytes(this.PassWord.Password));
                 userLogin.code = this.Code.Text;
                 userLogin.uuid = UUID;
-                var res = WebApiUtil.PostResponseFromUrlUrl(Config.UserManagement.UserLoginURL + "?username=" + Uri.EscapeDataString(userLogin.username)
+                var res = WebApiUtil.PostResponseFromUrl(Config.UserManagement.UserLoginURL + "?username=" + Uri.EscapeDataString(userLogin.username)
                     + "&code=" + Uri.EscapeDataString(userLogin.code) + "&uuid=" + userLogin.uuid, JsonConvert.SerializeObject(userLogin),Config.UserManagement.BaseURL);
                 int retCode = 0;
                 string retMsg = ""; ;

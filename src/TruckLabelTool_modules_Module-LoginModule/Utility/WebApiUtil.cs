@@ -6,7 +6,7 @@ namespace LabelWorkStation.Utility
 {
     public static class WebApiUtil
     {
-        public static string PostResponseFromUrlUrl(string url, string json, string baseUrl)
+        public static string PostResponseFromUrl(string url, string json, string baseUrl)
         {
             try
             {
@@ -19,7 +19,7 @@ namespace LabelWorkStation.Utility
             }
             catch (Exception ex)
             {
-                RuntimeLogger.LogException(ex, "请求服务器时出错", "WebApiUtil", "PostResponseFromUrlUrl()");
+                RuntimeLogger.LogException(ex, "请求服务器时出错", "WebApiUtil", "PostResponseFromUrl()");
                 return null;
             }
         }
