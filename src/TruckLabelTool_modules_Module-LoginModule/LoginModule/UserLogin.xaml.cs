@@ -41,17 +41,17 @@ namespace LabelWorkStation.LoginModule
                 TruckLabelTool.LoginModule.ReqLogin userLogin = new TruckLabelTool.LoginModule.ReqLogin();
                 if (this.UserName.Text.Length == 0)
                 {
-                    var result = TipMessage.Show("提示", "未输入用户名", "../../IconPic/提示.png", WindowType.OK);
+                    TipMessage.Show("提示", "未输入用户名", "../../IconPic/提示.png", WindowType.OK);
                     return;
                 }
                 if (this.PassWord.Password.Length == 0)
                 {
-                    var result = TipMessage.Show("提示", "未输入密码", "../../IconPic/提示.png", WindowType.OK);
+                    TipMessage.Show("提示", "未输入密码", "../../IconPic/提示.png", WindowType.OK);
                     return;
                 }
                 if (this.Code.Text.Length == 0)
                 {
-                    var result = TipMessage.Show("提示", "未输入验证码", "../../IconPic/提示.png", WindowType.OK);
+                    TipMessage.Show("提示", "未输入验证码", "../../IconPic/提示.png", WindowType.OK);
                     return;
                 }
                 userLogin.username = Convert.ToBase64String(Encoding.UTF8.GetBytes(this.UserName.Text));
@@ -61,16 +61,15 @@ namespace LabelWorkStation.LoginModule
                 var res = WebApiUtil.PostResponseFromUrl(Config.UserManagement.UserLoginURL + "?username=" + Uri.EscapeDataString(userLogin.username)
                     + "&code=" + Uri.EscapeDataString(userLogin.code) + "&uuid=" + userLogin.uuid, JsonConvert.SerializeObject(userLogin),Config.UserManagement.BaseURL);
                 int retCode = 0;
-                string retMsg = ""; ;
+                string retMsg = "";
                 var isError = HttpHelper.IsReturnError(res, ref retCode, ref retMsg);
                 if (isError || res == null || res.Length < 3)
                 {
                     RuntimeLogger.LogInfo("登录失败" + retMsg, "", "");
-                    var result = TipMessage.Show("提示", retMsg, "../../IconPic/提示.png", WindowType.OK);
+                    TipMessage.Show("提示", retMsg, "../../IconPic/提示.png", WindowType.OK);
                     ResetCode();
                     return;
                 }
-                _loginUserInfo = new LoginUserInfo();
                 _loginUserInfo = JsonHelper.Instance.Deserialize<LoginUserInfo>(res);
                 GetUserApp();
                 Config.UserName = _loginUserInfo.record.realName;
