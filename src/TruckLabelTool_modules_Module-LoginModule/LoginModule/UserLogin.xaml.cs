@@ -126,9 +126,9 @@ namespace LabelWorkStation.LoginModule
             try
             {
                 UUID = System.Guid.NewGuid().ToString();
-                var paramters = new Dictionary<string, string>();
-                paramters.Add("uuid", UUID);
-                var ret = _http.Get(paramters, Config.UserManagement.UserGetCodeURL);
+                var parameters = new Dictionary<string, string>();
+                parameters.Add("uuid", UUID);
+                var ret = _http.Get(parameters, Config.UserManagement.UserGetCodeURL);
                 BitmapImage image = new BitmapImage();
                 image.BeginInit();
                 image.StreamSource = new System.IO.MemoryStream(ret);
